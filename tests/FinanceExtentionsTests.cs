@@ -1,5 +1,6 @@
 using GalbeLor.Customer.Model;
 using GalbeLor.Finance.Context.Helpers;
+using Microsoft.EntityFrameworkCore;
 using Xunit;
 
 namespace GalbeLor.Finance.Context.Tests;
@@ -71,5 +72,13 @@ public class FinanceExtentionsTests
         var sums = await entries.CustomerBakiyeToSumBakiye();
 
         Assert.Equal(new[] { (1L, 0L, 15m), (1L, 2L, 3m) }, sums.Select(t => (t.CariId, t.RiskId, t.Bakiye)));
+        using var context = new BakiyeContext(new DbContextOptionsBuilder<GalbeLorFinanceDatabaseContext>().UseSqlServer("Server=localhost").Options);
+        context.AddRange(sums);
+        Assert.Equal(2, context.ChangeTracker.Entries<ModelToCustomerBakiye>().Count());
+    }
+
+    private class BakiyeContext(DbContextOptions<GalbeLorFinanceDatabaseContext> options) : GalbeLorFinanceDatabaseContext(options)
+    {
+        protected override void OnModelCreating(ModelBuilder modelBuilder) => modelBuilder.Entity<ModelToCustomerBakiye>();
     }
 }

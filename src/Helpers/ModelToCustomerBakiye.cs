@@ -11,10 +11,10 @@ namespace GalbeLor.Finance.Context.Helpers;
 
 public class ModelToCustomerBakiye : CustomerBakiye
 {
-    public long Id { get; set; }
     /// <summary>
-    /// Only CariId is the EF key here, so Id is treated as an ordinary column.
+    /// Id is the EF key, as a customer has one row per risk, business and branch.
     /// </summary>
     [Key]
+    public long Id { get; set; }
     public long CariId { get; set; }
 }
