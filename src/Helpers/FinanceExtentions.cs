@@ -57,8 +57,6 @@ public static class FinanceExtentions
             BelgeNo = tentity.BelgeNo,
             Aciklama = tentity.Aciklama,
         };
-        // This value is overwritten at once by the rounded difference below.
-        retVal.Bakiye = retVal.Borc - retVal.Alacak;
         // Balance is debit minus credit at 4 places, e.g. Borc 100.12345 and Alacak 40.5 give
         // 59.6234.
         retVal.Bakiye = Math.Round(retVal.Borc - retVal.Alacak,4);
